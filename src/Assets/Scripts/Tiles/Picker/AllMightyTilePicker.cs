@@ -1,0 +1,19 @@
+/*
+ * Automatic picker that aims straight at a vehicle part on 31 of every 100 searching shots.
+ */
+namespace Assets.Scripts.Tiles.Picker
+{
+
+    public class AllMightyTilePicker : AbstractAutomaticTilePicker
+    {
+
+        public AllMightyTilePicker() : base() { }
+
+        protected override int getCheatingFactor()
+        {
+            return 30;
+        }
+
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Tiles.Picker
+{
+	enum Orientation{
+		HORIZONTAL,
+		VERTICAL
+		
+	}
+}

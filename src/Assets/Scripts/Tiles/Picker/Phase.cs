@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Tiles.Picker
+{
+	enum Phase{
+		SEARCHING,
+		FOUND
+	}
+}

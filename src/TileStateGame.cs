@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TileStateGame : MonoBehaviour {
+	public enum State{
+		HIT,
+		MISSED,
+		OCCUPIED,
+		EMPTY
+	}
+}

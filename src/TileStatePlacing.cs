@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TileStatePlacing : MonoBehaviour {
+	public enum State{
+		ADJACENT,
+		OCCUPIED,
+		EMPTY
+	}
+}
