@@ -7,7 +7,6 @@
  * run before pickTile to build that list.
  */
 using Assets.Scripts.Grids;
-using Assets.Scripts.Logic;
 using Assets.Scripts.Vehicles;
 using System;
 using System.Collections.Generic;
@@ -54,7 +53,7 @@ namespace Assets.Scripts.Tiles.Picker
             AbstractTile tile;
             //cheating
 
-            if (rand.Next(0, 100) <= getCheatingFactor())
+            if (rand.Next(0, 100) < getCheatingFactor())
             {
                 try
                 {

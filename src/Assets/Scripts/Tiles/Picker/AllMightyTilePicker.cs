@@ -1,5 +1,5 @@
 /*
- * Automatic picker that aims straight at a vehicle part on 31 of every 100 searching shots.
+ * Automatic picker that aims straight at a vehicle part on 30 of every 100 searching shots.
  */
 namespace Assets.Scripts.Tiles.Picker
 {
