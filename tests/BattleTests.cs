@@ -13,11 +13,6 @@ namespace Tests
 {
     public class BattleTests : Session
     {
-        private static Player player(int number)
-        {
-            return Object.FindObjectOfType<PlayerFactory>().getPlayer(number);
-        }
-
         private static bool shot(AbstractTile tile)
         {
             return tile.gameState == TileStateGame.State.HIT || tile.gameState == TileStateGame.State.MISSED;

@@ -84,7 +84,7 @@ namespace Tests
         {
             // unplaced vehicles: the cheating path would take a part's missing tile and fail
             AbstractGrid flat = grid(GridType.Type._2D_WATER);
-            flat.owner = Object.FindObjectOfType<PlayerFactory>().getPlayer(2);
+            flat.owner = player(2);
             RandomTilePicker picker = new GameObject("picker").AddComponent<RandomTilePicker>();
             for (int round = 0; round < 10; round++)
             {

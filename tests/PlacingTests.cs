@@ -10,11 +10,6 @@ namespace Tests
 {
     public class PlacingTests : Session
     {
-        private static Player player(int number)
-        {
-            return Object.FindObjectOfType<PlayerFactory>().getPlayer(number);
-        }
-
         private static string at(Vector3 position)
         {
             return "mouse " + position.x + " " + position.z;

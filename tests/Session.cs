@@ -20,6 +20,11 @@ namespace Tests
             Program.boot();
         }
 
+        protected static Player player(int number)
+        {
+            return UnityEngine.Object.FindObjectOfType<PlayerFactory>().getPlayer(number);
+        }
+
         /// <summary>Types the commands into the start program and returns what it printed.</summary>
         protected string run(params string[] commands)
         {

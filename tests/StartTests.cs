@@ -9,11 +9,6 @@ namespace Tests
 {
     public class StartTests : Session
     {
-        private static Player player(int number)
-        {
-            return Object.FindObjectOfType<PlayerFactory>().getPlayer(number);
-        }
-
         [Fact]
         public void bootHandsOnToTheSetUpScreen()
         {

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the game engine's input, time, application, scene, logging and attribute types
+ * Stand-in for the game engine's input, time, application, scene and attribute types
  * (UnityEngine, UnityEngine.SceneManagement). Input comes from the start program's typed
  * commands through Engine; a frame lasts 1/30 s of unscaled time.
  */
@@ -91,11 +91,6 @@ namespace UnityEngine
     public static class Application
     {
         public static void Quit() { Engine.quit = true; }
-    }
-
-    public static class Debug
-    {
-        public static void Log(object message) { Console.WriteLine(message); }
     }
 
     public sealed class SerializeField : Attribute { }

@@ -128,8 +128,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         /// <summary>Components of this object and its children, active objects only.</summary>
@@ -184,7 +182,6 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
@@ -229,10 +226,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             bool was = gameObject.activeInHierarchy;
@@ -269,8 +262,6 @@ namespace UnityEngine
             set { localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-
         public Vector3 lossyScale
         {
             get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
@@ -278,7 +269,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 point)
         {
