@@ -56,8 +56,7 @@ namespace Play
             switch (words[0])
             {
                 case "click":
-                    Button button = find<Button>(name);
-                    if (button != null) Engine.uiEvent(() => button.onClick.Invoke());
+                    Engine.uiEvent(() => find<Button>(name)?.onClick.Invoke());
                     break;
                 case "type":
                     InputField field = find<InputField>(name);

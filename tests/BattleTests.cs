@@ -63,7 +63,7 @@ namespace Tests
             Assert.Contains(winner.name + " won!", said);
             string shown = run("show");
             Assert.Contains("canvas InGameCanvas: " + winner.name + " won!", shown);
-            Assert.Contains("MainMenu, Restart", shown);
+            Assert.Contains("buttons: MainMenu, Restart, Exit", shown);
             foreach (AbstractGrid grid in new[] { player(1).grid, player(2).grid })
             {
                 foreach (Vehicle vehicle in grid.vehicles)

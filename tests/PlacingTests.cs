@@ -155,6 +155,10 @@ namespace Tests
             controller.target = player(1).grid.transform;
             run("wait 0.5");
             Assert.False(RenderSettings.fog);
+
+            controller.target = player(2).grid.transform;
+            run("wait 0.5", "key Escape", "wait 1", "click Restart", "wait 0.5");
+            Assert.False(RenderSettings.fog);
         }
 
         [Fact]

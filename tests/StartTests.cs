@@ -47,8 +47,10 @@ namespace Tests
         [Fact]
         public void aHumanAgainstAnAiGetsHisGridLeftAndTheHiddenAiFleetRight()
         {
-            string shown = run("choose Player1Type 2D Water", "choose Player2Type 3D Air", "choose Player2Difficulty AI Easy", "click Start", "show");
+            string shown = run("choose Player1Type 2D Water", "choose Player2Type 3D Air", "choose Player2Difficulty AI Easy", "click Start", "click StartResume", "show");
 
+            Assert.Contains("No visible Button named StartResume", shown);
+            Assert.DoesNotContain("Game started!", shown);
             Assert.Contains("buttons: Reset, Randomize, Confirm", shown);
             AbstractGrid human = player(1).grid, ai = player(2).grid;
             Assert.IsType<Grid2D>(human);

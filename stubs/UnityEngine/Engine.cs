@@ -114,6 +114,7 @@ namespace UnityEngine
             string name = pendingScene;
             pendingScene = null;
             scene = name;
+            RenderSettings.reset();
             foreach (GameObject go in sceneObjects().ToList())
                 if (go.transform.parent is null && !go.kept) go.destroyTree();
             if (!scenes.TryGetValue(name, out Action build))

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return id; }
 
-        public override string ToString() { return name; }
-
         /// <summary>A field-for-field copy with an id of its own.</summary>
         internal Object shallowCopy()
         {

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the game engine's rendering and physics types (UnityEngine). Nothing is drawn:
- * renderers, materials, meshes, sprites, cameras, particles and render settings keep the values
- * the scripts give them, so that the start program can show them. Colliders are boxes, and
- * Physics.Raycast finds the nearest one.
+ * renderers, materials, meshes, sprites, cameras and render settings keep the values the scripts
+ * give them, so that the start program can show them; particles and shader floats keep nothing.
+ * Colliders are boxes, and Physics.Raycast finds the nearest one.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -18,18 +18,15 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        private Dictionary<string, float> floats = new Dictionary<string, float>();
         private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float value) ? value : 0; }
+        public void SetFloat(string name, float value) { }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture value) ? value : null; }
 
         internal override Object copy()
         {
             Material copy = (Material) shallowCopy();
-            copy.floats = new Dictionary<string, float>(floats);
             copy.textures = new Dictionary<string, Texture>(textures);
             return copy;
         }
@@ -60,11 +57,7 @@ namespace UnityEngine
         private Material ownMaterial;
         public int sortingOrder;
 
-        public Material material
-        {
-            get { return ownMaterial ?? (ownMaterial = new Material()); }
-            set { ownMaterial = value; }
-        }
+        public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } }
 
         public Material[] materials { get { return new[] { material }; } }
 
@@ -89,21 +82,17 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int particleCount { get; private set; }
-        public bool isPlaying { get; private set; } = true;
-
-        public void Emit(int count) { particleCount += count; }
-        public void Clear() { particleCount = 0; }
-        public void Stop() { isPlaying = false; }
-        public void Play() { isPlaying = true; }
+        public void Emit(int count) { }
+        public void Clear() { }
+        public void Stop() { }
+        public void Play() { }
     }
 
     public class EllipsoidParticleEmitter : Component
     {
         public bool emit;
-        public int particleCount { get; private set; }
 
-        public void ClearParticles() { particleCount = 0; }
+        public void ClearParticles() { }
     }
 
     public class Canvas : Behaviour { }

@@ -332,6 +332,7 @@ namespace Assets.Scripts.Game_Logic
             print(cgMessage);
             inGameGUIHandler.setCurrentPlayer(cgMessage, true);
 
+            menuGUIHandler.gameHasEnded = true;
             StartCoroutine(openMenu(1f));
 
             playing = false;
@@ -349,7 +350,6 @@ namespace Assets.Scripts.Game_Logic
                 }
             }
 
-            menuGUIHandler.gameHasEnded = true;
             menuGUIHandler.gameObject.SetActive(true);
         }
 
