@@ -150,17 +150,24 @@ namespace UnityEngine
             if (c is MonoBehaviour b) message(b, "Awake");
         }
 
-        private static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        private static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>Calls the method of that name without parameters, found on the class or a base class, private ones too.</summary>
+        /// <summary>The script's method of that name without parameters, on its class or a base class, private ones too.</summary>
+        private static MethodInfo findMethod(Type type, string name)
+        {
+            if (!methods.TryGetValue((type, name), out MethodInfo method))
+            {
+                for (Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                methods[(type, name)] = method;
+            }
+            return method;
+        }
+
+        /// <summary>Calls the script's method of that name, where it has one.</summary>
         private static void message(MonoBehaviour b, string name)
         {
-            if (!messages.TryGetValue((b.GetType(), name), out MethodInfo method))
-            {
-                for (Type t = b.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                messages[(b.GetType(), name)] = method;
-            }
+            MethodInfo method = findMethod(b.GetType(), name);
             if (method != null) run(() => method.Invoke(b, null));
         }
 
@@ -200,10 +207,7 @@ namespace UnityEngine
 
         internal static void invokeRepeating(MonoBehaviour owner, string name, float time, float rate)
         {
-            MethodInfo method = null;
-            for (Type t = owner.GetType(); method == null && t != null; t = t.BaseType)
-                method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            invocations.Add(new Invocation { owner = owner, method = method, next = Time.time + time, rate = rate });
+            invocations.Add(new Invocation { owner = owner, method = findMethod(owner.GetType(), name), next = Time.time + time, rate = rate });
         }
 
         private static Dictionary<Type, FieldInfo[]> fieldsByType = new Dictionary<Type, FieldInfo[]>();
