@@ -54,9 +54,9 @@ public class Floater : MonoBehaviour {
 			Vector3 forw = new Vector3(transform.forward.x, 0, transform.forward.z).normalized;
 			Vector3 ri = new Vector3(transform.right.x, 0, transform.right.z).normalized;
 
-			int zSign = (Vector3.Cross(poB, poA).z < 0) ? -1 : 1;
+			int zSign = (poB.y > poA.y) ? -1 : 1;
 			float angX = Vector3.Angle(poB-poA, forw) * zSign;
-			zSign = (Vector3.Cross(poC, poD).z < 0) ? -1 : 1;
+			zSign = (poC.y < poD.y) ? -1 : 1;
 			float angZ = Vector3.Angle(poC-poD, ri) * zSign;
 
 			Quaternion rot = Quaternion.Euler(angX, vehicle.getRotationDeg(), angZ);

@@ -164,7 +164,7 @@ namespace Tests
         [Fact]
         public void waterVehiclesFloatCausticsCycleAndRenderOrdersAreSet()
         {
-            run("choose Player1Type 2D Water", "choose Player2Difficulty AI Easy", "click Start", "wait 0.1");
+            run("choose Player1Type 2D Water", "choose Player2Type 2D Water", "choose Player2Difficulty AI Easy", "click Start", "wait 0.1");
             Vehicle vehicle = player(1).grid.vehicles[0];
             Material caustics = GameObject.Find("Caustics").GetComponent<Projector>().material;
             float surface = GameObject.Find("Water").GetComponent<Collider>().bounds.max.y;
@@ -181,6 +181,19 @@ namespace Tests
             Assert.Equal(3, frames.Count);
             Assert.Equal(1, GameObject.Find("Water").GetComponent<Renderer>().sortingOrder);
             Assert.Equal(3, GameObject.Find("Particles").GetComponent<Renderer>().sortingOrder);
+
+            // water a unit higher under the front of a scout left of the origin, and under the right of one right of it
+            Vehicle left = player(1).grid.vehicles.First(v => v.parts.Length == 1);
+            Vehicle right = player(2).grid.vehicles.First(v => v.parts.Length == 1);
+            foreach (Vector3 raised in new[] { left.transform.position + left.transform.forward * 1.25f, right.transform.position + right.transform.right * 1.25f })
+            {
+                GameObject wave = new GameObject("Wave") { layer = 4 };
+                wave.transform.position = new Vector3(raised.x, 0.5f, raised.z);
+                wave.AddComponent<BoxCollider>().size = new Vector3(3, 1, 3);
+            }
+            run("wait 3");
+            Assert.True(left.transform.forward.y > 0.1f);
+            Assert.True(right.transform.right.y > 0.1f);
         }
     }
 }

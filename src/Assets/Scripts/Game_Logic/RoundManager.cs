@@ -130,6 +130,9 @@ namespace Assets.Scripts.Game_Logic
 
                 yield return null;
             }
+
+            Camera.main.GetComponent<ColorCorrectionCurves>().saturation = 0.5f;
+            Time.timeScale = 0.01f;
         }
 
         public IEnumerator closeMenu(float time)
@@ -148,6 +151,9 @@ namespace Assets.Scripts.Game_Logic
 
                 yield return null;
             }
+
+            Camera.main.GetComponent<ColorCorrectionCurves>().saturation = 1;
+            Time.timeScale = 1;
         }
 
         private void initGame()

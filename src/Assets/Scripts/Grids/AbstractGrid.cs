@@ -180,9 +180,9 @@ namespace Assets.Scripts.Grids
                 this.reset();
             //else, this means we need to only place the remainder of the ships and keep the rest as is (so do nothing here)
 
-            var ap = Instantiate(new GameObject()).AddComponent<AutomaticPlacer>();
+            var ap = new GameObject().AddComponent<AutomaticPlacer>();
             ap.placeVehicles(this, placer.unsetVehicles);
-            Destroy(ap);
+            Destroy(ap.gameObject);
         }
 
         public void toggleTileColliders()

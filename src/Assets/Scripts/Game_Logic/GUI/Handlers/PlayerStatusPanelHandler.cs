@@ -20,7 +20,7 @@ namespace Assets.Scripts.Game_Logic.GUI.Handlers
 		[SerializeField]
 		private Text[] vehicleStatusTexts;
 
-		private Regex vehicleStatusRegex = new Regex(@"\d+");
+		private Regex vehicleStatusRegex = new Regex(@"\d+(?=%$)");
 
 		public void setName(string name)
 		{
