@@ -2,6 +2,7 @@ using System.Linq;
 using Assets.Scripts.Grids;
 using Assets.Scripts.Tiles;
 using Assets.Scripts.Vehicles;
+using Play;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
@@ -187,7 +188,7 @@ namespace Tests
             Vehicle right = player(2).grid.vehicles.First(v => v.parts.Length == 1);
             foreach (Vector3 raised in new[] { left.transform.position + left.transform.forward * 1.25f, right.transform.position + right.transform.right * 1.25f })
             {
-                GameObject wave = new GameObject("Wave") { layer = 4 };
+                GameObject wave = new GameObject("Wave") { layer = Scenes.waterLayer };
                 wave.transform.position = new Vector3(raised.x, 0.5f, raised.z);
                 wave.AddComponent<BoxCollider>().size = new Vector3(3, 1, 3);
             }
