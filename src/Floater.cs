@@ -54,10 +54,10 @@ public class Floater : MonoBehaviour {
 			Vector3 forw = new Vector3(transform.forward.x, 0, transform.forward.z).normalized;
 			Vector3 ri = new Vector3(transform.right.x, 0, transform.right.z).normalized;
 
-			int zSign = (poB.y > poA.y) ? -1 : 1;
-			float angX = Vector3.Angle(poB-poA, forw) * zSign;
-			zSign = (poC.y < poD.y) ? -1 : 1;
-			float angZ = Vector3.Angle(poC-poD, ri) * zSign;
+			int sign = (poB.y > poA.y) ? -1 : 1;
+			float angX = Vector3.Angle(poB-poA, forw) * sign;
+			sign = (poC.y < poD.y) ? -1 : 1;
+			float angZ = Vector3.Angle(poC-poD, ri) * sign;
 
 			Quaternion rot = Quaternion.Euler(angX, vehicle.getRotationDeg(), angZ);
 			transform.localRotation = Quaternion.Slerp(transform.localRotation, rot, Time.deltaTime);

@@ -41,8 +41,8 @@ namespace Assets.Scripts.Game_Logic
 				throw new ArgumentException("At least one of players must be an AI, aborting game start!");
 			}
 			
-            var nullDiffictly = player1.difficulty.Equals(nullDifficulty) || player2.difficulty.Equals(nullDifficulty);
-		    if (player1.gridType.Equals(nullType) || nullDiffictly || player2.gridType.Equals(nullType))
+            var hasNullDifficulty = player1.difficulty.Equals(nullDifficulty) || player2.difficulty.Equals(nullDifficulty);
+		    if (player1.gridType.Equals(nullType) || hasNullDifficulty || player2.gridType.Equals(nullType))
 		    {
 		        throw new ArgumentException("Players not properly set, aborting game start!");
 		    }

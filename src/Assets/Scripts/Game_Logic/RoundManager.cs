@@ -20,7 +20,7 @@ namespace Assets.Scripts.Game_Logic
         [SerializeField]
         public Player player2 { get; private set; }
 
-        private const string mainManuScene = "MainMenu";
+        private const string mainMenuScene = "MainMenu";
         private const string playGameScene = "PlayScene";
 
         private bool playing = false;
@@ -257,7 +257,7 @@ namespace Assets.Scripts.Game_Logic
         public void toMainMenu()
         {
             killGame();
-            SceneManager.LoadScene(mainManuScene);
+            SceneManager.LoadScene(mainMenuScene);
         }
 
         public void restartGame()
@@ -334,9 +334,9 @@ namespace Assets.Scripts.Game_Logic
                 swapActivePlayer();
                 yield return StartCoroutine(activePlayer.shoot());
             }
-            string cgMessage = activePlayer.name + " won!";
-            print(cgMessage);
-            inGameGUIHandler.setCurrentPlayer(cgMessage, true);
+            string winMessage = activePlayer.name + " won!";
+            print(winMessage);
+            inGameGUIHandler.setCurrentPlayer(winMessage, true);
 
             menuGUIHandler.gameHasEnded = true;
             StartCoroutine(openMenu(1f));

@@ -28,11 +28,11 @@ namespace Assets.Scripts.Game_Logic
 
             vertices = mesh.vertices;
 
-            Quaternion rotateindi = Quaternion.AngleAxis(angle, Vector3.up);
+            Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.up);
 
             for (int i = 0; i < vertices.Length; ++i)
             {
-                newVerts[i] = rotateindi * vertices[i];
+                newVerts[i] = rotation * vertices[i];
             }
 
             mesh.vertices = newVerts;

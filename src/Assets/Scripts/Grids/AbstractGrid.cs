@@ -112,15 +112,15 @@ namespace Assets.Scripts.Grids
 
         public List<AbstractTile> getUnshotTiles()
         {
-            var unshootTiles = new List<AbstractTile>();
+            var unshotTiles = new List<AbstractTile>();
             foreach (var tile in tiles)
             {
                 if (tile.gameState.Equals(TileStateGame.State.EMPTY) || tile.gameState.Equals(TileStateGame.State.OCCUPIED))
                 {
-                    unshootTiles.Add(tile);
+                    unshotTiles.Add(tile);
                 }
             }
-            return unshootTiles;
+            return unshotTiles;
         }
 
         public bool hasUnshotTilesLeft()

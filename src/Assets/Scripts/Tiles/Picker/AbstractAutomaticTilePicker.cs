@@ -81,9 +81,9 @@ namespace Assets.Scripts.Tiles.Picker
                 {
                     // A one-part vehicle is sunk by this single shot, so the picker stays in
                     // searching and only strikes the vehicle's neighbours from the list.
-                    List<AbstractTile> destroyedVehicleAsParticle = new List<AbstractTile>();
-                    destroyedVehicleAsParticle.Add(tile);
-                    removeNeighborTilesFromTilesNotShot(destroyedVehicleAsParticle);
+                    List<AbstractTile> destroyedVehicleTiles = new List<AbstractTile>();
+                    destroyedVehicleTiles.Add(tile);
+                    removeNeighborTilesFromTilesNotShot(destroyedVehicleTiles);
                 }
             }
             return tile;
@@ -184,17 +184,17 @@ namespace Assets.Scripts.Tiles.Picker
 
         private List<AbstractTile> filterTilesOffImpossible(List<AbstractTile> tiles)
         {
-           List<AbstractTile> filteredArray = new List<AbstractTile>();
+           List<AbstractTile> filteredTiles = new List<AbstractTile>();
             // Keeps only tiles still in tilesNotShot, which drops earlier shots and the neighbours
             // of sunk vehicles; a tile listed by two hits stays in twice.
             foreach (var tile in tiles)
             {
                 if (tilesNotShot.Contains(tile))
                 {
-                    filteredArray.Add(tile);
+                    filteredTiles.Add(tile);
                 }
             }
-            return filteredArray;
+            return filteredTiles;
         }
 
         private void removeNeighborTilesFromTilesNotShot(List<AbstractTile> tiles)
@@ -223,9 +223,9 @@ namespace Assets.Scripts.Tiles.Picker
         {
            // Next(0, Count) yields an index from 0 to Count - 1, and the tile is removed so it
            // cannot repeat; an empty list makes the indexer throw.
-           int randomTileFromVehicleIndex = rand.Next(0, tiles.Count);
-           AbstractTile returnTile = tiles[randomTileFromVehicleIndex];
-            tiles.RemoveAt(randomTileFromVehicleIndex);
+           int randomIndex = rand.Next(0, tiles.Count);
+           AbstractTile returnTile = tiles[randomIndex];
+            tiles.RemoveAt(randomIndex);
             return returnTile;
         }
 

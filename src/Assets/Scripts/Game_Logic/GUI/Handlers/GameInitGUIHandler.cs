@@ -54,22 +54,22 @@ namespace Assets.Scripts.Game_Logic.GUI.Handlers
 		/// setter method specifically to gather information by TextInput and Dropdown elements throughout the GUI Game Initialization Menu
 		/// </summary>
 		/// <param name="variable"></param>
-		/// <param name="playeridentifier"></param>
+		/// <param name="playerIdentifier"></param>
 		/// <param name="value"></param>
-		public void set(GameVariable.Variable variable, int playeridentifier, string value)
+		public void set(GameVariable.Variable variable, int playerIdentifier, string value)
 		{
 			 switch (variable)
 			 {
 				 case GameVariable.Variable.NAME:
-					 setName(playeridentifier, value);
+					 setName(playerIdentifier, value);
 					 break;
 
 				 case GameVariable.Variable.DIFFICULTY:
-					 setDifficulty(playeridentifier, value);
+					 setDifficulty(playerIdentifier, value);
 					 break;
 
 				 case GameVariable.Variable.GRID_TYPE:
-					setEnvironment(playeridentifier, value);
+					setEnvironment(playerIdentifier, value);
 					break;
 
 				 default:
@@ -106,15 +106,15 @@ namespace Assets.Scripts.Game_Logic.GUI.Handlers
 
 		public void setEnvironment(int playerIdentifier, string fromDropdown)
 		{
-			GridType.Type toggle = ToEnum<GridType.Type>(fromDropdown);
+			GridType.Type gridType = ToEnum<GridType.Type>(fromDropdown);
 
 		    if (playerIdentifier == 1)
 		    {
-		        player1.gridType = toggle;
+		        player1.gridType = gridType;
 		    }
 		    else
 		    {
-		        player2.gridType = toggle;
+		        player2.gridType = gridType;
 		    }
 		}
 
