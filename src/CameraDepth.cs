@@ -77,9 +77,7 @@ public class CameraDepth : MonoBehaviour
 
     private void submerge()
     {
-        Transform t = camController.target;
-        t.position += Vector3.down;
-        camController.target = t;
+        camController.target.position += Vector3.down;
 
         effect.FrostAmount = 0;
         particles.Clear();
@@ -92,9 +90,7 @@ public class CameraDepth : MonoBehaviour
 
     private void surface()
     {
-        Transform t = camController.target;
-        t.position += Vector3.up;
-        camController.target = t;
+        camController.target.position += Vector3.up;
         
         if (showWaterDroplets)
         {

@@ -44,10 +44,10 @@ public class Player : MonoBehaviour
         {
             AbstractTile tileToShoot;
 
-            if (tilePicker is ManualTilePicker)
+            if (tilePicker is ManualTilePicker manualTilePicker)
             {
-                yield return StartCoroutine(((ManualTilePicker)tilePicker).pickTileCoroutine());
-                tileToShoot = ((ManualTilePicker)tilePicker).tile;
+                yield return StartCoroutine(manualTilePicker.pickTileCoroutine());
+                tileToShoot = manualTilePicker.tile;
 
             }
             else
@@ -55,26 +55,26 @@ public class Player : MonoBehaviour
                 tileToShoot = tilePicker.pickTile();
             }
 
-            if (tileToShoot is Tile2D_Water)
+            if (tileToShoot is Tile2D_Water waterTile)
             {
-                ((Tile2D_Water)tileToShoot).spriteObject.color = Color.red;
-                ((Tile2D_Water)tileToShoot).spriteObject.sprite = ((Tile2D_Water)tileToShoot).sprite_occupied;
+                waterTile.spriteObject.color = Color.red;
+                waterTile.spriteObject.sprite = waterTile.sprite_occupied;
             }
-            else if (tileToShoot is Tile3D_Underwater)
+            else if (tileToShoot is Tile3D_Underwater underwaterTile)
             {
-                ((Tile3D_Underwater)tileToShoot).spriteObjectBack.color = Color.red;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectFront.color = Color.red;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectTop.color = Color.red;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectBottom.color = Color.red;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectLeft.color = Color.red;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectRight.color = Color.red;
+                underwaterTile.spriteObjectBack.color = Color.red;
+                underwaterTile.spriteObjectFront.color = Color.red;
+                underwaterTile.spriteObjectTop.color = Color.red;
+                underwaterTile.spriteObjectBottom.color = Color.red;
+                underwaterTile.spriteObjectLeft.color = Color.red;
+                underwaterTile.spriteObjectRight.color = Color.red;
 
-                ((Tile3D_Underwater)tileToShoot).spriteObjectBack.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectFront.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectTop.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectBottom.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectLeft.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
-                ((Tile3D_Underwater)tileToShoot).spriteObjectRight.sprite = ((Tile3D_Underwater)tileToShoot).sprite_occupied;
+                underwaterTile.spriteObjectBack.sprite = underwaterTile.sprite_occupied;
+                underwaterTile.spriteObjectFront.sprite = underwaterTile.sprite_occupied;
+                underwaterTile.spriteObjectTop.sprite = underwaterTile.sprite_occupied;
+                underwaterTile.spriteObjectBottom.sprite = underwaterTile.sprite_occupied;
+                underwaterTile.spriteObjectLeft.sprite = underwaterTile.sprite_occupied;
+                underwaterTile.spriteObjectRight.sprite = underwaterTile.sprite_occupied;
             }
 
 			Vector3 missileSource = grid.gameObject.transform.position + (Vector3.up * 20f);

@@ -23,10 +23,8 @@ namespace Assets.Scripts.Game_Logic
 
         private void rotateMesh(Mesh mesh, float angle)
         {
-            Vector3[] vertices = new Vector3[mesh.vertexCount];
+            Vector3[] vertices = mesh.vertices;
             Vector3[] newVerts = new Vector3[mesh.vertexCount];
-
-            vertices = mesh.vertices;
 
             Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.up);
 

@@ -39,8 +39,6 @@ namespace Assets.Scripts.Tiles
         public Sprite sprite_occupied;
         public Sprite sprite_empty;
 
-        protected AbstractTile3D() { }
-
         public override void setPlacingState(TileStatePlacing.State state)
         {
             placingState = state;

@@ -25,8 +25,6 @@ namespace Assets.Scripts.Tiles.Picker
         protected List<AbstractTile> partsBeingShotAt = new List<AbstractTile>();
         private System.Random rand=new System.Random();
 
-        protected AbstractAutomaticTilePicker() : base() { }
-
         public override void setOpponentGrid(AbstractGrid grid)
         {
             base.setOpponentGrid(grid);
@@ -126,10 +124,7 @@ namespace Assets.Scripts.Tiles.Picker
 
         private AbstractTile getRandomPossibleVehicleTile()
         {
-           List<AbstractTile> possibleTiles = getPossibleVehicleTiles();
-            AbstractTile tile = popRandomTile(possibleTiles);
-
-            return tile;
+            return popRandomTile(getPossibleVehicleTiles());
         }
 
         private List<AbstractTile> getPossibleVehicleTiles()
@@ -212,10 +207,9 @@ namespace Assets.Scripts.Tiles.Picker
         {
             // A fresh copy, so removals from tilesNotShot never change the grid's own tile list.
             tilesNotShot = new List<AbstractTile>();
-            var tempArray = grid.tiles;
-            for (int i = 0; i < tempArray.Count; i++)
+            for (int i = 0; i < grid.tiles.Count; i++)
             {
-                tilesNotShot.Add(tempArray[i]);
+                tilesNotShot.Add(grid.tiles[i]);
             }
         }
 

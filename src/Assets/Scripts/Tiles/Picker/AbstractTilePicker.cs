@@ -14,8 +14,6 @@ namespace Assets.Scripts.Tiles.Picker
         protected AbstractGrid opponentGrid;
         protected System.Random seededRandom;
 
-        protected AbstractTilePicker() : base() { }
-
         public virtual void setOpponentGrid(AbstractGrid grid)
         {
             this.opponentGrid = grid;

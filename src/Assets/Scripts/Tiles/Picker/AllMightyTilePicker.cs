@@ -7,8 +7,6 @@ namespace Assets.Scripts.Tiles.Picker
     public class AllMightyTilePicker : AbstractAutomaticTilePicker
     {
 
-        public AllMightyTilePicker() : base() { }
-
         protected override int getCheatingFactor()
         {
             return 30;

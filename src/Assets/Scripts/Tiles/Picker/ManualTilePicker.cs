@@ -28,25 +28,25 @@ namespace Assets.Scripts.Tiles.Picker
 				{
 					clearTile ();
 					tile = hit.collider.gameObject.GetComponent<AbstractTile> ();
-					if (tile is Tile2D_Water)
+					if (tile is Tile2D_Water waterTile)
 					{
-						((Tile2D_Water) tile).spriteObject.color = Color.green;
-						((Tile2D_Water) tile).spriteObject.sprite = ((Tile2D_Water) tile).sprite_occupied;
+						waterTile.spriteObject.color = Color.green;
+						waterTile.spriteObject.sprite = waterTile.sprite_occupied;
 					}
-					else if (tile is Tile3D_Underwater)
+					else if (tile is Tile3D_Underwater underwaterTile)
 					{
-						((Tile3D_Underwater) tile).spriteObjectBack.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectFront.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectTop.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectBottom.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectLeft.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectRight.color = Color.green;
-						((Tile3D_Underwater) tile).spriteObjectBack.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
-						((Tile3D_Underwater) tile).spriteObjectFront.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
-						((Tile3D_Underwater) tile).spriteObjectTop.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
-						((Tile3D_Underwater) tile).spriteObjectBottom.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
-						((Tile3D_Underwater) tile).spriteObjectLeft.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
-						((Tile3D_Underwater) tile).spriteObjectRight.sprite = ((Tile3D_Underwater) tile).sprite_occupied;
+						underwaterTile.spriteObjectBack.color = Color.green;
+						underwaterTile.spriteObjectFront.color = Color.green;
+						underwaterTile.spriteObjectTop.color = Color.green;
+						underwaterTile.spriteObjectBottom.color = Color.green;
+						underwaterTile.spriteObjectLeft.color = Color.green;
+						underwaterTile.spriteObjectRight.color = Color.green;
+						underwaterTile.spriteObjectBack.sprite = underwaterTile.sprite_occupied;
+						underwaterTile.spriteObjectFront.sprite = underwaterTile.sprite_occupied;
+						underwaterTile.spriteObjectTop.sprite = underwaterTile.sprite_occupied;
+						underwaterTile.spriteObjectBottom.sprite = underwaterTile.sprite_occupied;
+						underwaterTile.spriteObjectLeft.sprite = underwaterTile.sprite_occupied;
+						underwaterTile.spriteObjectRight.sprite = underwaterTile.sprite_occupied;
 					}
 
 
@@ -64,25 +64,25 @@ namespace Assets.Scripts.Tiles.Picker
 
 		private void clearTile ()
 		{
-			if (tile != null && tile is Tile2D_Water)
+			if (tile != null && tile is Tile2D_Water waterTile)
 			{
-				((Tile2D_Water) tile).spriteObject.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile2D_Water) tile).spriteObject.sprite = ((Tile2D_Water) tile).sprite_empty;
+				waterTile.spriteObject.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				waterTile.spriteObject.sprite = waterTile.sprite_empty;
 			}
-			else if (tile != null && tile is Tile3D_Underwater)
+			else if (tile != null && tile is Tile3D_Underwater underwaterTile)
 			{
-				((Tile3D_Underwater) tile).spriteObjectBack.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectFront.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectTop.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectBottom.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectLeft.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectRight.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-				((Tile3D_Underwater) tile).spriteObjectBack.sprite = ((Tile3D_Underwater) tile).sprite_empty;
-				((Tile3D_Underwater) tile).spriteObjectFront.sprite = ((Tile3D_Underwater) tile).sprite_empty;
-				((Tile3D_Underwater) tile).spriteObjectTop.sprite = ((Tile3D_Underwater) tile).sprite_empty;
-				((Tile3D_Underwater) tile).spriteObjectBottom.sprite = ((Tile3D_Underwater) tile).sprite_empty;
-				((Tile3D_Underwater) tile).spriteObjectLeft.sprite = ((Tile3D_Underwater) tile).sprite_empty;
-				((Tile3D_Underwater) tile).spriteObjectRight.sprite = ((Tile3D_Underwater) tile).sprite_empty;
+				underwaterTile.spriteObjectBack.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectFront.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectTop.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectBottom.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectLeft.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectRight.color = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+				underwaterTile.spriteObjectBack.sprite = underwaterTile.sprite_empty;
+				underwaterTile.spriteObjectFront.sprite = underwaterTile.sprite_empty;
+				underwaterTile.spriteObjectTop.sprite = underwaterTile.sprite_empty;
+				underwaterTile.spriteObjectBottom.sprite = underwaterTile.sprite_empty;
+				underwaterTile.spriteObjectLeft.sprite = underwaterTile.sprite_empty;
+				underwaterTile.spriteObjectRight.sprite = underwaterTile.sprite_empty;
 			}
 		}
 	}

@@ -19,9 +19,6 @@ namespace Assets.Scripts.Game_Logic.GUI.Handlers
         public Dropdown player1Type, player2Type;
         public Dropdown player1Diff, player2Diff;
 
-		private int val1;
-
-
         public void Awake()
         {
             gameLoader = FindObjectOfType<GameLoader>();

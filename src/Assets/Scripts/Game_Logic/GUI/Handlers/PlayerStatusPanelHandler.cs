@@ -53,11 +53,7 @@ namespace Assets.Scripts.Game_Logic.GUI.Handlers
 			}
 
 			Text text = vehicleStatusTexts[index];
-
-			string percentBeforeCut = text.text;
-			string percentAfterCut = vehicleStatusRegex.Replace(percentBeforeCut, string.Empty + percentStillFloating);
-
-			text.text = percentAfterCut;
+			text.text = vehicleStatusRegex.Replace(text.text, percentStillFloating.ToString());
 		}
 	}
 }
